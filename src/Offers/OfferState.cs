@@ -1,0 +1,14 @@
+namespace Offers
+{
+    /// <summary>
+    /// Only Created offers can be accepted; the saved state is restored by number.
+    /// </summary>
+    public enum OfferState
+    {
+        Created,
+        Active,
+        Completed,
+        Outdated,
+        Rejected
+    }
+}

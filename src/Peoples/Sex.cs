@@ -1,0 +1,12 @@
+namespace Peoples
+{
+    /// <summary>
+    /// None is the default value.
+    /// </summary>
+    public enum Sex
+    {
+        None,
+        Male,
+        Female,
+    }
+}
