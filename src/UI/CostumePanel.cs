@@ -28,7 +28,7 @@ namespace UI
 
         private int currentCostumeIndex = 0;
         private int costumesAmount;
-        private CostumeData costumeData;
+        private Costumes.Config.CostumeData costumeData;
         /// <summary>
         /// Owned counts per costume type, refreshed from the game manager after every show, buy or
         /// sell.
