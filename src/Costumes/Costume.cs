@@ -16,6 +16,7 @@ namespace Costumes
         public void SetData(CostumeData data)
         {
             costumeData = data;
+            bookedTimes = data.bookedTimes;
         }
 
         public override void Book(DateTime start, DateTime end)

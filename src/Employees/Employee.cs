@@ -23,6 +23,7 @@ namespace Employees
         {
             _data = data;
             icon = sprite;
+            bookedTimes = data.bookedTimes;
         }
 
         public override bool CanBook(DateTime start, DateTime endTime)

@@ -106,8 +106,8 @@ namespace UI.Employee
                         hireReadyDetails.Show();
                         hireReadyDetails.Init( employee.Data, employee.Icon, () =>
                          {
-                             // Candidate rejection goes through the same release call as staff.
-                             manager.ReleaseOurWorker( employee );
+                             // Rejecting a candidate drops it and a new one takes its place.
+                             manager.ReleaseHireWorker( employee );
                              hireReadyDetails.Show( false );
                              GenerateHireWorkers();
                              Sound.SoundController.Instance.Play( SoundType.UIClick );
