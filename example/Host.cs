@@ -30,7 +30,7 @@ namespace Example
 
         public string Execute(string line)
         {
-            var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            var words = line.TrimEnd('\r').TrimStart().Split(' ', 3);
             string result;
             switch (words.FirstOrDefault())
             {
@@ -38,7 +38,7 @@ namespace Example
                     result = string.Join(Environment.NewLine, Visible().Select(Describe).Where(x => x != null));
                     break;
                 case "click" when words.Length > 1:
-                    result = Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+                    result = Click(words[1], words.Length > 2 && int.TryParse(words[2], out int number) ? number : 1);
                     break;
                 case "type" when words.Length > 1:
                     var field = Find<TMP_InputField>(words[1]).FirstOrDefault();
