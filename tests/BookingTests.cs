@@ -63,6 +63,20 @@ namespace Tests
         }
 
         [Fact]
+        public void WeekRunsFromMondayToSunday()
+        {
+            int week = Calendar.Instance.WeekCountToTime(At(0));
+
+            for (int day = 1; day < 7; day++)
+            {
+                Assert.Equal(week, Calendar.Instance.WeekCountToTime(At(23, day)));
+            }
+
+            Assert.Equal(week - 1, Calendar.Instance.WeekCountToTime(At(23, -1)));
+            Assert.Equal(week + 1, Calendar.Instance.WeekCountToTime(At(0, 7)));
+        }
+
+        [Fact]
         public void UnBookFreesTheSlot()
         {
             var employee = new Employee();

@@ -80,12 +80,20 @@ namespace Tests
             return Math.Max(1, (int)Math.Ceiling((time - Data.CurrentTime).TotalMinutes));
         }
 
-        public void WaitForOffers(int count)
+        /// <summary>
+        /// Runs the clock a game minute at a time until the condition holds, two game days at most.
+        /// </summary>
+        public void WaitUntil(Func<bool> condition)
         {
-            for (int i = 0; i < 3000 && Game.GetCreatedOffers().Count < count; i++)
+            for (int i = 0; i < 2880 && !condition(); i++)
             {
                 Wait(1);
             }
+        }
+
+        public void WaitForOffers(int count)
+        {
+            WaitUntil(() => Game.GetCreatedOffers().Count >= count);
         }
 
         /// <summary>
