@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's audio: there is no sound device, so these keep a record of
-// what they were told.
+// Stand-in for the Unity engine's audio, object pool and scene manager: no engine can be had here.
+// There is no sound device, so the audio objects keep a record of what they were told.
 using System.Collections.Generic;
 
 namespace UnityEngine

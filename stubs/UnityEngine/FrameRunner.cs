@@ -96,9 +96,9 @@ namespace UnityEngine
                 return;
             }
 
-            GameObject go = target as GameObject ?? (target as Component).gameObject;
-            var parts = go == (object)target ? Subtree(go).ToList() : new List<GameObject>();
-            var dying = go == (object)target ? parts.SelectMany(x => x.components).ToList() : new List<Component> { (Component)target };
+            var go = target as GameObject;
+            var parts = go != null ? Subtree(go).ToList() : new List<GameObject>();
+            var dying = go != null ? parts.SelectMany(x => x.components).ToList() : new List<Component> { (Component)target };
             foreach (MonoBehaviour behaviour in dying.OfType<MonoBehaviour>().Where(x => x.enabledCalled))
             {
                 behaviour.enabledCalled = false;
@@ -116,10 +116,7 @@ namespace UnityEngine
             behaviours.RemoveAll(x => x.destroyed);
             parts.ForEach(x => x.destroyed = true);
             objects.RemoveAll(x => x.destroyed);
-            if (parts.Count > 0)
-            {
-                go.transform.Link(null);
-            }
+            go?.transform.Link(null);
         }
 
         private static IEnumerable<GameObject> Subtree(GameObject go)

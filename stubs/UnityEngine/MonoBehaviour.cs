@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            FrameRunner.coroutines.ForEach(x => x.done |= x.owner == (object)this);
+            FrameRunner.coroutines.ForEach(x => x.done |= ReferenceEquals(x.owner, this));
         }
     }
 
