@@ -84,11 +84,16 @@ namespace Tests
 
             Assert.Contains("clicked", play.Do("click RestartButton"));
 
+            Assert.Contains("loginWindow/createButton [button, disabled]", play.Do("show"));
             Assert.Equal("", PlayerPrefs.GetString("GameData", ""));
-            Assert.True(play.Shows("loginWindow/createButton"));
             Assert.False(play.Shows("GameOverScreen"));
             play.NewAgency();
-            Assert.Equal("Acme", play.Value("agencyText"));
+            play.Do("click CostumesToggle");
+            play.Do("click sellCostumeButton");
+            play.Wait(10);
+            var (budget, time) = (Play.Data.Budget, Play.Data.CurrentTime);
+            play.Reload();
+            Assert.Equal(("Acme", budget, time), (play.Value("agencyText"), Play.Data.Budget, Play.Data.CurrentTime));
         }
 
         [Fact]

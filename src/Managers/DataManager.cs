@@ -250,10 +250,9 @@ namespace Managers
 
         public void ResetProgress()
         {
-            // Replacing the events drops every subscriber, including the SaveManager.Save listener
-            // added in Awake, so later setter changes are no longer saved automatically.
+            // Replacing the events drops the reloaded scene's subscribers; onDataUpdate is kept, as
+            // its SaveManager.Save listener comes from Awake, which does not run again.
             onDataLoaded = new UnityEvent();
-            onDataUpdate = new UnityEvent<GameData>();
             onRateChanged = new UnityEvent<int>();
             onBudgetChanged = new UnityEvent<int>();
             SaveManager.ResetProgress();
