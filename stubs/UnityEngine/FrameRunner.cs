@@ -56,6 +56,7 @@ namespace UnityEngine
                 SceneManager.loadPending = false;
                 objects.Where(x => x.transform.parent == null && !x.keptOnLoad).ToList().ForEach(DestroyNow);
                 SceneManager.builder?.Invoke();
+                DestroyDue();
                 // The new scene starts in a frame of its own before it is first drawn.
                 RunFrame(0f);
             }
