@@ -11,7 +11,7 @@ public class BookedObject : IBookable
 {
     protected Dictionary<int, List<OfferTime>> bookedTimes = new Dictionary<int, List<OfferTime>>();
 
-    public virtual void Book(DateTime start, DateTime end)
+    public virtual void Book(DateTime start, DateTime end, Guid offerID)
     {
         var keyWeek = Calendar.Instance.WeekCountToTime(start);
         if (!bookedTimes.ContainsKey(keyWeek))
@@ -19,14 +19,14 @@ public class BookedObject : IBookable
             bookedTimes.Add(keyWeek, new List<OfferTime>());
         }
 
-        bookedTimes[keyWeek].Add(new OfferTime() { startTime = start, endTime = end });
+        bookedTimes[keyWeek].Add(new OfferTime() { startTime = start, endTime = end, ID = offerID });
     }
 
-    public void UnBook(DateTime start)
+    public void UnBook(DateTime start, Guid offerID)
     {
         if (bookedTimes.TryGetValue(Calendar.Instance.WeekCountToTime(start), out var times))
         {
-            times.RemoveAll(x => x.startTime == start);
+            times.RemoveAll(x => x.ID == offerID);
         }
     }
 

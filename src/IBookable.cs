@@ -1,11 +1,11 @@
 using System;
 
 /// <summary>
-/// Booking is keyed by start time, so UnBook needs only the start.
+/// Each booking carries the ID of its offer, so UnBook frees only that offer's booking.
 /// </summary>
 public interface IBookable
 {
-    void Book(DateTime start, DateTime end);
-    void UnBook(DateTime start);
+    void Book(DateTime start, DateTime end, Guid offerID);
+    void UnBook(DateTime start, Guid offerID);
     bool CanBook(DateTime start, DateTime endTime);
 }

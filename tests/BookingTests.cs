@@ -39,7 +39,7 @@ namespace Tests
         {
             var costume = new Costume();
             costume.SetData(new CostumeData());
-            costume.Book(At(10), At(12));
+            costume.Book(At(10), At(12), Guid.Empty);
 
             Assert.False(costume.CanBook(At(11), At(13)));
             Assert.False(costume.CanBook(At(9), At(10.5)));
@@ -56,8 +56,8 @@ namespace Tests
 
             Assert.False(employee.CanBook(At(10), At(12.5)));
             Assert.True(employee.CanBook(At(10), At(12)));
-            employee.Book(At(10), At(12));
-            employee.Book(At(10, 1), At(12, 1));
+            employee.Book(At(10), At(12), Guid.Empty);
+            employee.Book(At(10, 1), At(12, 1), Guid.Empty);
             Assert.False(employee.CanBook(At(10, 2), At(11, 2)));
             Assert.True(employee.CanBook(At(10, 7), At(11, 7)));
         }
@@ -81,10 +81,10 @@ namespace Tests
         {
             var employee = new Employee();
             employee.SetData(new EmployeeData { maxTimeOnEvent = 180, eventsPerWeek = 1 }, null);
-            employee.Book(At(10), At(12));
+            employee.Book(At(10), At(12), Guid.Empty);
             Assert.False(employee.CanBook(At(10), At(12)));
 
-            employee.UnBook(At(10));
+            employee.UnBook(At(10), Guid.Empty);
 
             Assert.True(employee.CanBook(At(10), At(12)));
         }

@@ -26,7 +26,7 @@ namespace Tests
             play.WaitForOffers(1);
             Assert.Equal(1, Play.Game.GetCreatedOffers()[0].OfferNumber);
             play.WaitUntil(() => Play.Data.OfferSpawnerID > 2);
-            Assert.Equal(2, Play.Game.GetCreatedOffers().Last().OfferNumber);
+            Assert.Contains(Play.Game.GetCreatedOffers(), x => x.OfferNumber == 2);
 
             Assert.All(Play.Game.GetCreatedOffers(), x =>
             {
@@ -41,7 +41,7 @@ namespace Tests
             int next = Play.Data.OfferSpawnerID;
             play.Reload();
             play.WaitUntil(() => Play.Data.OfferSpawnerID > next);
-            Assert.Equal(next, Play.Game.GetCreatedOffers().Last().OfferNumber);
+            Assert.Contains(Play.Game.GetCreatedOffers(), x => x.OfferNumber == next);
         }
 
         [Fact]
@@ -132,11 +132,20 @@ namespace Tests
         {
             using var play = new Play();
             var cancelled = play.NewAgency().AcceptFirstOffer();
+            play.WaitForOffers(1);
+            var sameTime = Play.Game.GetCreatedOffers()[0].GetData();
+            (sameTime.startTime, sameTime.endTime) = (cancelled.StartTime, cancelled.EndTime);
+            play.AcceptFirstOffer();
             play.Do("click OffersToggle");
             Assert.Equal(cancelled.ClientName, play.Value("acceptedPrefab(Clone)/clientName"));
 
             play.Do("click CancelButton");
 
+            Assert.Equal(sameTime, Assert.Single(Play.Game.GetAcceptedOffers()).GetData());
+            Assert.True(Play.Free(cancelled, 3, 2));
+            Assert.False(Play.Free(cancelled, 4, 1));
+            Assert.False(Play.Free(cancelled, 1, 3));
+            play.Do("click CancelButton");
             Assert.Empty(Play.Game.GetAcceptedOffers());
             Assert.DoesNotContain(cancelled.GetData(), Play.Data.Offers);
             Assert.True(Play.Free(cancelled, 4, 3));

@@ -109,11 +109,16 @@ namespace Tests
             Do("click EmailToggle");
         }
 
+        /// <summary>
+        /// Accepts the first offer whose event is still to come; an offer can start earlier that
+        /// day than the present time.
+        /// </summary>
         public Offer AcceptFirstOffer()
         {
-            WaitForOffers(1);
+            WaitUntil(() => Game.GetCreatedOffers().Exists(x => x.StartTime > Data.CurrentTime));
             OpenEmail();
-            var offer = Game.GetCreatedOffers()[0];
+            var offer = Game.GetCreatedOffers().Find(x => x.StartTime > Data.CurrentTime);
+            Do("click rowButton " + (Game.GetCreatedOffers().IndexOf(offer) + 1));
             Do("click acceptButton");
             return offer;
         }

@@ -70,9 +70,10 @@ namespace Tests
 
             Assert.Equal(started.AddMinutes(90), Play.Data.CurrentTime);
             Assert.Equal(Play.Data.CurrentTime.ToString("MMMM, ddd dd, HH:mm"), play.Value("dateTimeText"));
+            int budget = Play.Data.Budget;
             play.Do("click CostumesToggle");
             play.Do("click buyCostumeButton");
-            Assert.Equal("8500", play.Value("budgetText"));
+            Assert.Equal((budget - 1500).ToString(), play.Value("budgetText"));
         }
 
         [Fact]
@@ -90,10 +91,31 @@ namespace Tests
             play.NewAgency();
             play.Do("click CostumesToggle");
             play.Do("click sellCostumeButton");
+            Assert.Equal(Play.Data.Budget.ToString(), play.Value("budgetText"));
             play.Wait(10);
             var (budget, time) = (Play.Data.Budget, Play.Data.CurrentTime);
             play.Reload();
             Assert.Equal(("Acme", budget, time), (play.Value("agencyText"), Play.Data.Budget, Play.Data.CurrentTime));
+        }
+
+        [Fact]
+        public void OfTwoCopiesOfASingletonEnabledTogetherOneStays()
+        {
+            FrameRunner.Reset();
+            var scene = new GameObject("Scene");
+            scene.SetActive(false);
+            for (int i = 0; i < 2; i++)
+            {
+                var copy = new GameObject("Calendar");
+                copy.transform.SetParent(scene.transform);
+                copy.AddComponent<Calendar>();
+            }
+
+            scene.SetActive(true);
+            FrameRunner.RunFrame(0f);
+
+            Assert.Single(Object.FindObjectsOfType<Calendar>());
+            FrameRunner.Reset();
         }
 
         [Fact]

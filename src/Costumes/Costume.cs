@@ -19,9 +19,9 @@ namespace Costumes
             bookedTimes = data.bookedTimes;
         }
 
-        public override void Book(DateTime start, DateTime end)
+        public override void Book(DateTime start, DateTime end, Guid offerID)
         {
-            base.Book(start, end);
+            base.Book(start, end, offerID);
             // Links the saved data to the same dictionary after each booking.
             costumeData.bookedTimes = bookedTimes;
         }

@@ -53,9 +53,9 @@ namespace Employees
             return base.CanBook(start, endTime);
         }
 
-        public override void Book(DateTime start, DateTime end)
+        public override void Book(DateTime start, DateTime end, Guid offerID)
         {
-            base.Book(start, end);
+            base.Book(start, end, offerID);
             // Keeps the saved data pointing at the same booking dictionary so bookings persist.
             _data.bookedTimes = bookedTimes;
         }

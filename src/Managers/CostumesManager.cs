@@ -27,14 +27,14 @@ namespace Managers
             return costumes.Count;
         }
 
-        public void BookCostumes(int count, System.DateTime eventStart, System.DateTime eventEnd)
+        public void BookCostumes(int count, System.DateTime eventStart, System.DateTime eventEnd, System.Guid offerID)
         {
             // Depends on IsFreeCostumes having filled freeCostumes for the same time range just
             // before; the count must not exceed that list, or indexing throws.
             ListReshuffle.Shuffle(freeCostumes);
             for (int i = 0; i < count; i++)
             {
-                freeCostumes[i].Book(eventStart, eventEnd);
+                freeCostumes[i].Book(eventStart, eventEnd, offerID);
             }
         }
 
@@ -80,9 +80,8 @@ namespace Managers
         {
             costumes.ForEach(x =>
             {
-                // Unbooks every costume by the offer's start time rather than by a specific
-                // costume.
-                x.UnBook(offer.StartTime);
+                // Frees only the bookings made for this offer.
+                x.UnBook(offer.StartTime, offer.GetData().ID);
             });
         }
 

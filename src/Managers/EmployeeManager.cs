@@ -64,14 +64,14 @@ namespace Managers
             return employees.Count;
         }
 
-        public void BookEmployees(int count, DateTime eventStart, DateTime eventEnd)
+        public void BookEmployees(int count, DateTime eventStart, DateTime eventEnd, Guid offerID)
         {
             // Shuffling spreads bookings across free staff. Count must not exceed the free list
             // size, or indexing throws.
             freeEmployees.Shuffle();
             for (int i = 0; i < count; i++)
             {
-                freeEmployees[i].Book(eventStart, eventEnd);
+                freeEmployees[i].Book(eventStart, eventEnd, offerID);
             }
         }
 
@@ -156,9 +156,8 @@ namespace Managers
             data.iconID = icon.id;
 
             var timeRange = GetRange(minTimeOnEvent, maxTimeOnEvent, timeDivider);
-            // Random.Range with ints excludes the max, so Count - 1 is never chosen. With range
-            // 60..180 step 30, the list is [60,90,120,150,180] and 180 is never drawn.
-            data.maxTimeOnEvent = timeRange[Random.Range(0, timeRange.Count - 1)];
+            // Random.Range with ints excludes the max, so every index up to Count - 1 can be drawn.
+            data.maxTimeOnEvent = timeRange[Random.Range(0, timeRange.Count)];
 
             // The int overload excludes maxEventsPerWeek itself.
             data.eventsPerWeek = Random.Range(minEventsPerWeek, maxEventsPerWeek);
@@ -230,7 +229,7 @@ namespace Managers
 
         public void UnBookEmployee(Offer offer)
         {
-            OurEmployees.ForEach(x => x.UnBook(offer.StartTime));
+            OurEmployees.ForEach(x => x.UnBook(offer.StartTime, offer.GetData().ID));
         }
     }
 }

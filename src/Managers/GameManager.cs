@@ -57,8 +57,8 @@ namespace Managers
         /// </summary>
         public void AcceptOffer(Offer offerData)
         {
-            costumeManager.BookCostumes(offerData.AnimatorsCount, offerData.StartTime, offerData.EndTime);
-            employeeManager.BookEmployees(offerData.AnimatorsCount, offerData.StartTime, offerData.EndTime);
+            costumeManager.BookCostumes(offerData.AnimatorsCount, offerData.StartTime, offerData.EndTime, offerData.GetData().ID);
+            employeeManager.BookEmployees(offerData.AnimatorsCount, offerData.StartTime, offerData.EndTime, offerData.GetData().ID);
 
             offersManager.AcceptOffer(offerData);
         }
@@ -182,7 +182,7 @@ namespace Managers
         }
 
         /// <summary>
-        /// Frees both costumes and staff booked at the offer's start time.
+        /// Frees both costumes and staff booked for the offer.
         /// </summary>
         public void CancelOffer(Offer offer)
         {

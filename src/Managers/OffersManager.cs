@@ -109,6 +109,7 @@ namespace Managers
 
         private void RemoveOffer(Offer offer)
         {
+            offer.CancelOffer();
             offers.Remove(offer);
             // Removal matches by reference to the same OfferData returned by GetData.
             dataManager.Offers.Remove(offer.GetData());

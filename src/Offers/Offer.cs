@@ -165,6 +165,7 @@ namespace Offers
     [System.Serializable]
     public class OfferTime
     {
+        public Guid ID;
         public DateTime startTime;
         public DateTime endTime;
     }
@@ -177,8 +178,6 @@ namespace Offers
             // Every new OfferData gets a fresh ID.
             ID = Guid.NewGuid();
         }
-        
-        public Guid ID;
         
         public OfferState state;
         public string customerIconID;

@@ -51,17 +51,16 @@ namespace Offers
 
         private void SpawnOfferAtTime(System.DateTime dateTime)
         {
-            foreach (var time in timesToSpawnOffers)
+            // Walks a copy, so matched times can be removed; times that fall on the same minute
+            // each spawn an offer.
+            foreach (var time in timesToSpawnOffers.ToArray())
             {
                 // Matches on hour and minute only; the calendar ticks once per game minute, so
                 // each time can match once per day.
                 if (time.Hour == dateTime.Hour && time.Minute == dateTime.Minute)
                 {
                     CreateOffer();
-                    // Removing during foreach is allowed here only because the method returns
-                    // straight away.
                     timesToSpawnOffers.Remove(time);
-                    return;
                 }
             }
         }

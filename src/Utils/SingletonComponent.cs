@@ -31,9 +31,9 @@ namespace Utils
         private void OnEnable()
         {
             T[] instances = FindObjectsOfType<T>();
-            // Any enabled copy beyond the first destroys its own game object, so the scene keeps
+            // Every enabled copy but the instance destroys its own game object, so the scene keeps
             // one survivor.
-            if( instances.Length > 1 )
+            if( instances.Length > 1 && Instance != this )
             {
                 Debug.LogWarning( string.Format( "Singleton {0} should be the only instance!", typeof( T ) ) );
                 Destroy( this.gameObject );
