@@ -115,9 +115,10 @@ namespace Tests
         /// </summary>
         public Offer AcceptFirstOffer()
         {
-            WaitUntil(() => Game.GetCreatedOffers().Exists(x => x.StartTime > Data.CurrentTime));
+            Predicate<Offer> ahead = x => x.StartTime > Data.CurrentTime;
+            WaitUntil(() => Game.GetCreatedOffers().Exists(ahead));
             OpenEmail();
-            var offer = Game.GetCreatedOffers().Find(x => x.StartTime > Data.CurrentTime);
+            var offer = Game.GetCreatedOffers().Find(ahead);
             Do("click rowButton " + (Game.GetCreatedOffers().IndexOf(offer) + 1));
             Do("click acceptButton");
             return offer;
