@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Costumes.Config;
 using Employees;
-using Utils;
 using Managers;
 using System;
 
@@ -65,8 +64,8 @@ namespace UI
         {
             // Starting employees and costumes are generated from the base stats before the data
             // manager is initialised with them.
-            var employeesDataArr = SingletonComponent<GameManager>.Instance.GenerateEmployees( baseStats.employees );
-            var costumesDataArr = SingletonComponent<GameManager>.Instance.GenerateCostumes( baseStats.costumes );
+            var employeesDataArr = GameManager.Instance.GenerateEmployees( baseStats.employees );
+            var costumesDataArr = GameManager.Instance.GenerateCostumes( baseStats.costumes );
 
             DataManager.Instance.Init( logoConfig.logos[currentLogoIndex].id,
                 agencyNameField.text,
@@ -83,8 +82,8 @@ namespace UI
             this.gameObject.SetActive( false );
 
             // Scene objects are rebuilt from the freshly written data, so this comes after Init.
-            SingletonComponent<GameManager>.Instance.GenerateEmployeesFromSave();
-            SingletonComponent<GameManager>.Instance.GenerateCostumesFromSave();
+            GameManager.Instance.GenerateEmployeesFromSave();
+            GameManager.Instance.GenerateCostumesFromSave();
             Sound.SoundController.Instance.Play( SoundType.UIClick );
         }
 
