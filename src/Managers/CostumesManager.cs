@@ -113,9 +113,9 @@ namespace Managers
         {
             List<(CostumeType, int)> result = new List<(CostumeType, int)>();
             // Returns one entry per enum value, including types with a count of zero.
-            foreach (var type in System.Enum.GetValues(typeof(CostumeType)))
+            foreach (CostumeType type in System.Enum.GetValues(typeof(CostumeType)))
             {
-                var costume = ((CostumeType) type, costumes.FindAll(x => x.Data.Type == (CostumeType) type).Count);
+                var costume = (type, costumes.FindAll(x => x.Data.Type == type).Count);
                 result.Add(costume);
             }
 
