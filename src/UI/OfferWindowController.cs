@@ -58,11 +58,11 @@ namespace UI
 
             completedPool.ForEach( x => x.gameObject.SetActive( false ) );
             var completedList = GameManager.Instance.GetCompletedOffers();
-            acceptedPoolCount = completedPool.Count;
+            var completedPoolCount = completedPool.Count;
             for( int i = 0; i < completedList.Count; i++ )
             {
                 OfferCellController cell = null;
-                if( acceptedPoolCount > i )
+                if( completedPoolCount > i )
                 {
                     cell = completedPool[i];
                     cell.gameObject.SetActive( true );
