@@ -108,7 +108,7 @@ namespace Managers
         /// <summary>
         /// Get random date in range 0-2 days from now and time from config
         /// </summary>
-        public DateTime GetRandomData()
+        public DateTime GetRandomDate()
         {
             var currentTime = this.currentTime;
             // Adds 0, 1 or 2 days, since the upper bound is excluded. A date can fall earlier on
@@ -117,9 +117,9 @@ namespace Managers
             // Candidate times run from minTimeForOffer to maxTimeForOffer in steps of
             // dividerTimeForOffer minutes; with the defaults that is 10:00 to 20:00 every 15
             // minutes, inclusive.
-            List<int> minuts = GetRange(minTimeForOffer, maxTimeForOffer, dividerTimeForOffer);
+            List<int> timeRange = GetRange(minTimeForOffer, maxTimeForOffer, dividerTimeForOffer);
 
-            var selectedTime = minuts[UnityEngine.Random.Range(0, minuts.Count)];
+            var selectedTime = timeRange[UnityEngine.Random.Range(0, timeRange.Count)];
             int hours = selectedTime / 60;
             int minutes = selectedTime % 60;
 
@@ -141,14 +141,14 @@ namespace Managers
 
         private List<int> GetRange(int start, int end, int divider)
         {
-            List<int> hours = new List<int>();
+            List<int> timeRange = new List<int>();
 
             for (int i = start; i <= end; i += divider)
             {
-                hours.Add(i);
+                timeRange.Add(i);
             }
             
-            return hours;
+            return timeRange;
         }
 
         public int GetWeeksCount()

@@ -78,7 +78,7 @@ namespace Offers
             // The acceptance window is one of the configured durations, in minutes, counted from
             // creation.
             offerData.outdatedTime = offerData.offerCreatedTime.AddMinutes(timesToAcceptOffer.durations[Random.Range(0, timesToAcceptOffer.durations.Count)]);
-            offerData.startTime = Calendar.Instance.GetRandomData();
+            offerData.startTime = Calendar.Instance.GetRandomDate();
             offerData.endTime = offerData.startTime.AddMinutes(eventTimes.durations[Random.Range(0, eventTimes.durations.Count)]);
             offerData.description = offersDescriptions.texts[Random.Range(0, offersDescriptions.texts.Count)];
             offerData.animatorsCount = 1;
