@@ -110,10 +110,9 @@ namespace Managers
         /// </summary>
         public DateTime GetRandomDate()
         {
-            var currentTime = this.currentTime;
             // Adds 0, 1 or 2 days, since the upper bound is excluded. A date can fall earlier on
             // the current day than the present time.
-            currentTime = currentTime.AddDays(UnityEngine.Random.Range(0, 3));
+            var date = currentTime.AddDays(UnityEngine.Random.Range(0, 3));
             // Candidate times run from minTimeForOffer to maxTimeForOffer in steps of
             // dividerTimeForOffer minutes; with the defaults that is 10:00 to 20:00 every 15
             // minutes, inclusive.
@@ -123,7 +122,7 @@ namespace Managers
             int hours = selectedTime / 60;
             int minutes = selectedTime % 60;
 
-            return new DateTime(currentTime.Year, currentTime.Month, currentTime.Day, hours, minutes, 0);
+            return new DateTime(date.Year, date.Month, date.Day, hours, minutes, 0);
         }
 
         /// <summary>
