@@ -68,14 +68,14 @@ namespace Managers
 
         private IEnumerator Timer()
         {
-            int secondsToWait = 60;
+            int gameSecondsPerTick = 60;
             // The integer division gives 1, so each real second advances the game clock by 60
             // seconds, one game minute.
-            WaitForSeconds waiter = new WaitForSeconds(secondsToWait / 60);
+            WaitForSeconds waiter = new WaitForSeconds(gameSecondsPerTick / 60);
             while (true)
             {
                 yield return waiter;
-                currentTime = currentTime.AddSeconds(secondsToWait);
+                currentTime = currentTime.AddSeconds(gameSecondsPerTick);
                 Debug.Log(currentTime);
                 dataManager.CurrentTime = currentTime;
                 timerUpdateEvent.Invoke(currentTime);
@@ -132,9 +132,9 @@ namespace Managers
         {
             // Returns minutes after midnight of the current day; the max is excluded, so 10:00 to
             // 19:59 with the defaults.
-            int dateInMinutes =  UnityEngine.Random.Range(minTimeForOffer, maxTimeForOffer);
+            int timeInMinutes =  UnityEngine.Random.Range(minTimeForOffer, maxTimeForOffer);
             DateTime time = new DateTime(currentTime.Year, currentTime.Month, currentTime.Day);
-            time = time.AddMinutes(dateInMinutes);
+            time = time.AddMinutes(timeInMinutes);
             return time;
         }
 
